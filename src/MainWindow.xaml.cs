@@ -250,12 +250,13 @@ namespace UniversalTimingClient
         }
 
         /// <summary>
-        /// Opens the repair dialog and refreshes LastGoodLap on every row.
+        /// Opens the repair dialog for the clicked row and refreshes LastGoodLap on every row.
         /// </summary>
         private void repair_worker(object sender, RoutedEventArgs e)
         {
             PackIcon packIcon = sender as PackIcon;
             Connection connection = packIcon.DataContext as Connection;
+            mainModelView.connectorsManager.conn = connection;
             mainModelView.modalsManager.repair = System.Windows.Visibility.Visible;
             foreach (Connection item in mainModelView.connectorsManager.list)
             {
