@@ -34,7 +34,7 @@ namespace UniversalTimingClient
         /// <summary>
         /// Splits the list width, minus the scrollbar, into fixed shares for the four columns. It
         /// requires a GridView with at least four columns. For example, width 1000 and scrollbar 17
-        /// give 983, so the columns are 275.24, 245.75, 196.6 and 294.9.
+        /// give 983, so the columns are 275.24, 245.75, 196.6 and 265.41.
         /// </summary>
         private void list_auto_size(object sender, SizeChangedEventArgs e)
         {
@@ -42,11 +42,11 @@ namespace UniversalTimingClient
             GridView gridView = listView.View as GridView;
 
             var widthTotal = listView.ActualWidth - SystemParameters.VerticalScrollBarWidth;
-            // The four shares add up to 1.03 of the available width.
+            // The four shares add up to the whole available width.
             var widthName = 0.28; // change the size by rate as you expect
             var widthUrl = 0.25;
             var widthUser = 0.2;
-            var widthPssw = 0.3;
+            var widthPssw = 0.27;
 
             gridView.Columns[0].Width = widthTotal * widthName;
             gridView.Columns[1].Width = widthTotal * widthUrl;

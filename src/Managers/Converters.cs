@@ -13,9 +13,9 @@ namespace UniversalTimingClient.Managers
     public class BoolToGreenGrayM : Utility.MultiConverterMarkupExtension<BoolToGreenGrayM>
     {
         /// <summary>
-        /// Expects values in the order: vehicle-in-class flag, position as a short, clear flag. The
-        /// entry is green only when clear is true and it is either in the class or has a position
-        /// other than -99.
+        /// Expects values in the order: vehicle-in-class flag, position of any integer type, clear
+        /// flag. The entry is green only when clear is true and it is either in the class or has a
+        /// position other than -99.
         /// </summary>
         public override object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
@@ -23,12 +23,11 @@ namespace UniversalTimingClient.Managers
             {
                 var clear = (bool) values[2];
                 var veh_in_class = (bool) values[0];
-                // Unboxing needs an exact short, so a boxed int or an unset binding throws here
-                // and the entry shows gray.
-                var position = (short) values[1];
                 if (clear && veh_in_class)
                     return Brushes.LimeGreen;
-                if (clear && position != -99)
+                // The position is read only when needed, and compared by value whatever its
+                // integer type; a null or unset position throws here and the entry shows gray.
+                if (clear && ((IConvertible) values[1]).ToInt64(culture) != -99)
                     return Brushes.LimeGreen;
                 return Brushes.Gray;
             }
