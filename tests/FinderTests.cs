@@ -27,12 +27,14 @@ namespace UniversalTimingClient.Tests
         }
 
         [Fact]
-        public void WrongPasswordThrowsAlkamelException()
+        public void WrongPasswordOrMissingFolderThrowsAlkamelException()
         {
             using var server = new FtpServer();
             var conn = new Connection { Url = "127.0.0.1", Port = server.Port, User = "user", Password = "wrong", Type = (int)Connector.SWISS };
             var ex = Assert.Throws<AlkamelException>(() => new Connectors().populateEventList(conn));
             Assert.NotNull(ex.InnerException);
+            conn.Password = "secret";
+            Assert.Throws<AlkamelException>(() => new Connectors().populateChampionshipList(conn, "Nowhere"));
         }
     }
 }
