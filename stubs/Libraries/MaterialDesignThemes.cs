@@ -20,6 +20,8 @@ namespace MaterialDesignThemes.Wpf
             nameof(Kind), typeof(PackIconKind), typeof(PackIcon),
             new PropertyMetadata(PackIconKind.Eye, (d, e) => ((PackIcon)d).Content = e.NewValue.ToString()));
 
+        public PackIcon() => Content = Kind.ToString();
+
         public PackIconKind Kind
         {
             get => (PackIconKind)GetValue(KindProperty);
