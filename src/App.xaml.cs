@@ -12,6 +12,8 @@ namespace UniversalTimingClient
         {
             // Each instance needs the same mutex name for the single-instance check to work.
             _mutex = new System.Threading.Mutex(true, "{776C1709D-15C9-44ED-BB17-1F5230FDF44}");
+            // Only the second mutex does the check, so the first is closed before it is replaced.
+            _mutex.Dispose();
             _mutex = new System.Threading.Mutex(true, "{776C1709D-15C9-44ED-BB17-1F5230FDF46}");
 
             // A zero timeout makes this test return at once: true when this process can take the

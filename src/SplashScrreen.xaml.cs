@@ -40,8 +40,10 @@ namespace UniversalTimingClient
             mainWindow.Topmost = true;
             mainWindow.Topmost = false;
             mainWindow.Focus();
-            // Stopping the timer keeps a later tick from opening another main window.
+            // Stopping the timer keeps a later tick from opening another main window, and stopping
+            // the progress timer lets the closed splash go.
             dispatcherTimer.Stop();
+            dispatcherTimer2.Stop();
             this.Close();
             
         }
