@@ -55,12 +55,12 @@ namespace UniversalTimingClient
         }
 
         /// <summary>
-        /// Acts only for Type 3 connections and does nothing for any other type. The worker starts
+        /// Acts only for HH connections and does nothing for any other type. The worker starts
         /// without an event, championship or session.
         /// </summary>
         private void play_worker_direct_hh()
         {
-            if (mainModelView.connectorsManager.conn.Type == 3)
+            if (mainModelView.connectorsManager.conn.Type == (int)Connector.HH)
             {
                 mainModelView.connectorsManager.conn.Play = true;
 
@@ -88,12 +88,12 @@ namespace UniversalTimingClient
             }
         }
         /// <summary>
-        /// Type 1 starts at once. Any other type needs all three combo selections, which are copied
+        /// Alkamel starts at once. Any other type needs all three combo selections, which are copied
         /// into the connection before Play is set.
         /// </summary>
         private void play_worker_direct()
         {
-            if (mainModelView.connectorsManager.conn.Type == 1)
+            if (mainModelView.connectorsManager.conn.Type == (int)Connector.Alkamel)
             {
                 mainModelView.connectorsManager.conn.Play = true;
 
@@ -148,12 +148,12 @@ namespace UniversalTimingClient
             }
         }
         /// <summary>
-        /// Click handler with the same rules as play_worker_direct: Type 1 starts directly, and
+        /// Click handler with the same rules as play_worker_direct: Alkamel starts directly, and
         /// other types need event, championship and session.
         /// </summary>
         private void play_worker(object sender, RoutedEventArgs e)
         {
-            if (mainModelView.connectorsManager.conn.Type == 1)
+            if (mainModelView.connectorsManager.conn.Type == (int)Connector.Alkamel)
             {
                 mainModelView.connectorsManager.conn.Play = true;
 
@@ -265,7 +265,7 @@ namespace UniversalTimingClient
 
         }
         /// <summary>
-        /// Toggles a row. A stopped row starts only once LoopEnd is true. Types 1 and 3 start
+        /// Toggles a row. A stopped row starts only once LoopEnd is true. Alkamel and HH start
         /// directly, and other types open the session finder with the event list.
         /// </summary>
         private void play_stop_worker(object sender, RoutedEventArgs e)
@@ -283,7 +283,7 @@ namespace UniversalTimingClient
                 else
                 {
                     mainModelView.connectorsManager.conn = connection;
-                    if (mainModelView.connectorsManager.conn.Type == 1)
+                    if (mainModelView.connectorsManager.conn.Type == (int)Connector.Alkamel)
                     {
                         try
                         {
@@ -294,7 +294,7 @@ namespace UniversalTimingClient
                             System.Windows.MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                         }
                     }
-                    else if (mainModelView.connectorsManager.conn.Type == 3)
+                    else if (mainModelView.connectorsManager.conn.Type == (int)Connector.HH)
                     {
                         try
                         {
